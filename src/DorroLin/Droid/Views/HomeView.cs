@@ -1,0 +1,79 @@
+using System;
+
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.Content.PM;
+using Android.Media;
+using Android.Graphics;
+using Android.Views.InputMethods;
+using Java.IO;
+using Java.Util;
+
+using Android.Support.V4.App;
+using Android.Support.V4.View;
+
+using Privovia;
+using C = Privovia;
+using Privovia.Tools;
+using Privovia.Droid;
+using Privovia.Droid.Tools;
+
+namespace DorroLin.Droid.Views
+{
+	[Activity (Label = "BrileLin", ScreenOrientation = ScreenOrientation.Portrait
+	, Theme="@style/DorroLin.Default")]
+	public class HomeView : AndroidView
+	{
+		public HomeView () : base () {
+		}
+
+		protected override void Initialize(Bundle bundle) {		
+
+			SetContentView (Resource.Layout.Home);
+
+			// The same font is applied to the title and both contact buttons.
+			Typeface font = Typeface.CreateFromAsset(Assets, "fonts/CourierNewBold.ttf");
+			TextView l12 = FindViewById<TextView> (Resource.Id.ScreenName);
+			l12.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
+			TextView l22 = FindViewById<TextView> (Resource.Id.call);
+			l22.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
+			TextView l25 = FindViewById<TextView> (Resource.Id.mail);
+			l25.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
+
+			// The status text view is shared through the dependency container so other parts can
+			// write to it.
+			this.Dep.Set("status", (TextView)FindViewById<TextView>(Resource.Id.statusText));
+
+			TextView toOrder = (TextView)FindViewById<TextView>(Resource.Id.toOrder);
+			toOrder.Click +=  delegate(object sender, EventArgs e) {
+				// Starts the phone dialer with the shop number rather than opening the order form.
+				Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("tel:+490000000000"));
+				StartActivity(intent);
+			};
+
+			TextView toContact = (TextView)FindViewById<TextView>(Resource.Id.toContact);
+			toContact.Click +=  delegate(object sender, EventArgs e) {
+				// Opens the messaging app addressed to the shop number.
+				Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("sms:+490000000000"));
+				StartActivity(intent);
+			};
+		}
+
+		protected override void OnCreate(Bundle savedInstanceState) {
+			base.OnCreate (savedInstanceState);
+		}
+
+		protected override void OnResume() {
+			base.OnResume ();
+
+			Update();
+		}
+
+		public void Update() {
+		}
+	}
+}
