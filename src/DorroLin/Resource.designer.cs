@@ -47,19 +47,19 @@ namespace DorroLin
 		{
 			
 			// aapt resource value: 0x7f020000
-			public const int chat = 2130837504;
+			public const int kontakt = 2130837504;
 			
 			// aapt resource value: 0x7f020001
-			public const int forkandknife = 2130837505;
+			public const int bestellung = 2130837505;
 			
 			// aapt resource value: 0x7f020002
-			public const int forkandknifegrey = 2130837506;
+			public const int bestellungDisabled = 2130837506;
 			
 			// aapt resource value: 0x7f020003
 			public const int header = 2130837507;
 			
 			// aapt resource value: 0x7f020004
-			public const int house = 2130837508;
+			public const int home = 2130837508;
 			
 			// aapt resource value: 0x7f020005
 			public const int icon = 2130837509;
@@ -81,34 +81,34 @@ namespace DorroLin
 		{
 			
 			// aapt resource value: 0x7f07000b
-			public const int contactTelText = 2131165195;
+			public const int contactPhone = 2131165195;
 			
 			// aapt resource value: 0x7f07002f
-			public const int disabledButton = 2131165231;
+			public const int orderButtonLayoutDisabled = 2131165231;
 			
 			// aapt resource value: 0x7f07002a
-			public const int enabledButton = 2131165226;
+			public const int orderButtonLayoutEnabled = 2131165226;
 			
 			// aapt resource value: 0x7f070014
-			public const int fbText = 2131165204;
+			public const int contactFacebook = 2131165204;
 			
 			// aapt resource value: 0x7f070027
 			public const int fragmentContainer = 2131165223;
 			
 			// aapt resource value: 0x7f07001e
-			public const int headlineView1 = 2131165214;
+			public const int ScreenName = 2131165214;
 			
 			// aapt resource value: 0x7f07001f
 			public const int headlineView2 = 2131165215;
 			
 			// aapt resource value: 0x7f070026
-			public const int homeSMSText = 2131165222;
+			public const int toContact = 2131165222;
 			
 			// aapt resource value: 0x7f070023
-			public const int homeTelText = 2131165219;
+			public const int toOrder = 2131165219;
 			
 			// aapt resource value: 0x7f070011
-			public const int httpText = 2131165201;
+			public const int contactWeb = 2131165201;
 			
 			// aapt resource value: 0x7f07001d
 			public const int imageView1 = 2131165213;
@@ -156,10 +156,10 @@ namespace DorroLin
 			public const int linearText = 2131165227;
 			
 			// aapt resource value: 0x7f070030
-			public const int listButtonLabel = 2131165232;
+			public const int orderButtonTextClosed = 2131165232;
 			
 			// aapt resource value: 0x7f070034
-			public const int listSection = 2131165236;
+			public const int orderItemHeaderString = 2131165236;
 			
 			// aapt resource value: 0x7f07002d
 			public const int listSubtitle = 2131165229;
@@ -168,64 +168,64 @@ namespace DorroLin
 			public const int listTitle = 2131165228;
 			
 			// aapt resource value: 0x7f07000e
-			public const int mailText = 2131165198;
+			public const int contactEmail = 2131165198;
 			
 			// aapt resource value: 0x7f070000
 			public const int mainLayout = 2131165184;
 			
 			// aapt resource value: 0x7f07003a
-			public const int mutliListAmount = 2131165242;
+			public const int orderItemAmountLong = 2131165242;
 			
 			// aapt resource value: 0x7f07003d
-			public const int mutliListPrice = 2131165245;
+			public const int orderItemPriceLong = 2131165245;
 			
 			// aapt resource value: 0x7f07003c
-			public const int mutliListSubtitle = 2131165244;
+			public const int orderItemSubtitle = 2131165244;
 			
 			// aapt resource value: 0x7f07003b
-			public const int mutliListTitle = 2131165243;
+			public const int orderItemNameLong = 2131165243;
 			
 			// aapt resource value: 0x7f070039
-			public const int mutlilineLayout = 2131165241;
+			public const int orderItemLayoutLong = 2131165241;
 			
 			// aapt resource value: 0x7f070031
-			public const int name = 2131165233;
+			public const int orderDataName = 2131165233;
 			
 			// aapt resource value: 0x7f070028
 			public const int orderLayout = 2131165224;
 			
 			// aapt resource value: 0x7f070029
-			public const int orderList = 2131165225;
+			public const int orderListView = 2131165225;
 			
 			// aapt resource value: 0x7f070001
 			public const int scrollView1 = 2131165185;
 			
 			// aapt resource value: 0x7f070033
-			public const int sectionLayout = 2131165235;
+			public const int orderItemSec = 2131165235;
 			
 			// aapt resource value: 0x7f070036
-			public const int singleListAmount = 2131165238;
+			public const int orderItemAmount = 2131165238;
 			
 			// aapt resource value: 0x7f070038
-			public const int singleListPrice = 2131165240;
+			public const int orderItemPrice = 2131165240;
 			
 			// aapt resource value: 0x7f070037
-			public const int singleListTitle = 2131165239;
+			public const int orderItemName = 2131165239;
 			
 			// aapt resource value: 0x7f070035
-			public const int singlelineLayout = 2131165237;
+			public const int orderItemLayout = 2131165237;
 			
 			// aapt resource value: 0x7f070021
-			public const int statusTextView = 2131165217;
+			public const int statusText = 2131165217;
 			
 			// aapt resource value: 0x7f070020
 			public const int subTitle = 2131165216;
 			
 			// aapt resource value: 0x7f07002e
-			public const int submitPrice = 2131165230;
+			public const int orderButtonText = 2131165230;
 			
 			// aapt resource value: 0x7f070032
-			public const int telephone = 2131165234;
+			public const int orderDataTelephone = 2131165234;
 			
 			// aapt resource value: 0x7f070004
 			public const int textView1 = 2131165188;
@@ -237,10 +237,10 @@ namespace DorroLin
 			public const int textView11 = 2131165212;
 			
 			// aapt resource value: 0x7f070022
-			public const int textView12 = 2131165218;
+			public const int call = 2131165218;
 			
 			// aapt resource value: 0x7f070025
-			public const int textView13 = 2131165221;
+			public const int mail = 2131165221;
 			
 			// aapt resource value: 0x7f070006
 			public const int textView2 = 2131165190;
@@ -280,7 +280,7 @@ namespace DorroLin
 		{
 			
 			// aapt resource value: 0x7f030000
-			public const int Contact = 2130903040;
+			public const int ContactView = 2130903040;
 			
 			// aapt resource value: 0x7f030001
 			public const int Home = 2130903041;
@@ -289,13 +289,13 @@ namespace DorroLin
 			public const int Main = 2130903042;
 			
 			// aapt resource value: 0x7f030003
-			public const int Order = 2130903043;
+			public const int OrderView = 2130903043;
 
 			// aapt resource value: 0x7f030004
-			public const int OrderData = 2130903044;
+			public const int OrderDataView = 2130903044;
 
 			// aapt resource value: 0x7f030005
-			public const int OrderListItem = 2130903045;
+			public const int OrderItemView = 2130903045;
 			
 			static Layout()
 			{

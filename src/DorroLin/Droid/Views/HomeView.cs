@@ -7,14 +7,10 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Content.PM;
-using Android.Media;
 using Android.Graphics;
-using Android.Views.InputMethods;
-using Java.IO;
 using Java.Util;
 
 using Android.Support.V4.App;
-using Android.Support.V4.View;
 
 using Privovia;
 using C = Privovia;

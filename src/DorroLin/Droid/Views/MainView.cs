@@ -58,7 +58,7 @@ namespace DorroLin.Droid.Views
 			Dep.Set ("hasGPS", false);
 			ProgressIndicator = new AndroidProgressIndicator(this);
 			ProgressIndicator.ShowIndicator (this, "Bitte warten", "Aktuelle Daten werden heruntergeladen", true);
-			new System.Threading.Thread(delegate {
+			new System.Threading.Thread(delegate () {
 				// On failure GetData is given ConnectionError to report it, and null ends this
 				// thread early.
 				JObject j = Connector.GetData (ConnectionError);

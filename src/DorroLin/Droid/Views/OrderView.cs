@@ -7,7 +7,6 @@ using Android.Widget;
 using Android.Content;
 using Android.Content.PM;
 using Android.Runtime;
-using Android.Views.InputMethods;
 using Privovia;
 using Privovia.Droid;
 using Privovia.Droid.Tools;
@@ -196,7 +195,7 @@ namespace DorroLin.Droid.Views
 			ProgressIndicator.ShowIndicator (this, "Bitte warten", "Bestellung wird übermittelt", true);
 
 			// The request runs off the UI thread; its callbacks marshal back themselves.
-			new System.Threading.Thread(delegate {
+			new System.Threading.Thread(delegate () {
 				Connector.sendData(postdata, ConnectionSuccess, ConnectionError);
 			}).Start ();
 		}
