@@ -17,6 +17,7 @@ namespace Tests
 		{
 			SingletonContainer = null;
 			Device.Reset();
+			Device.QuietMs = 1100;
 			Device.Install((resource ?? typeof(DorroLin.Resource)).Assembly, resource ?? typeof(DorroLin.Resource), dir);
 			Device.DataDir = Path.Combine(Path.GetTempPath(), "android-tests", Path.GetRandomFileName());
 		}
