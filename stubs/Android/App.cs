@@ -71,7 +71,7 @@ namespace Android.App
 
 		public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }
 
-		public void RunOnUiThread(Action action) { Device.RunOnUi(action); }
+		public void RunOnUiThread(Action action) { if (Generation == Device.Generation) Device.RunOnUi(action); }
 	}
 
 	public class TabActivity : Activity
@@ -118,7 +118,7 @@ namespace Android.App
 		public void Show()
 		{
 			Device.RunOnUi(() => {
-				if (IsShowing) return;
+				if (IsShowing || Context.Generation != Device.Generation) return;
 				Device.Dialogs.Add(this);
 				if (ShowListener != null) ShowListener.OnShow(this);
 			});

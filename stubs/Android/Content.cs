@@ -17,6 +17,8 @@ namespace Android.Content
 		public const string ConnectivityService = "connectivity";
 		public const string LocationService = "location";
 
+		internal readonly int Generation = Device.Generation;
+
 		public Resources Resources { get { return Resources.Instance; } }
 		public AssetManager Assets { get { return AssetManager.Instance; } }
 		public PackageManager PackageManager { get { return PackageManager.Instance; } }

@@ -233,8 +233,12 @@ namespace Android
 				{
 					int at;
 					lock (Stack) at = Stack.FindLastIndex(a => a.GetType() == intent.Component);
-					if (at >= 0)
-						foreach (var a in Activities.Skip(at).Reverse()) Finish(a);
+					foreach (var a in at < 0 ? new Activity[0] : Activities.Skip(at).Reverse())
+					{
+						lock (Stack) Stack.Remove(a);
+						a.IsFinishing = true;
+						a.PerformPause();
+					}
 					top = Top;
 				}
 				var act = (Activity)Activator.CreateInstance(intent.Component);
@@ -268,10 +272,14 @@ namespace Android
 			});
 		}
 
+		/// <summary>Counts resets; what an app of an earlier one posts is dropped, as if its process died.</summary>
+		internal static int Generation;
+
 		/// <summary>Forgets every activity, dialog and note, and turns the GPS off (for tests).</summary>
 		public static void Reset()
 		{
 			Invoke(() => {
+				Generation++;
 				lock (Stack) Stack.Clear();
 				Dialogs.Clear();
 				lock (notes) notes.Clear();

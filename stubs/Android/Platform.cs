@@ -111,6 +111,8 @@ namespace Android.Locations
 		public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
 		{
 			Location now;
+			var context = listener as Context;
+			if (context != null && context.Generation != Device.Generation) return;
 			lock (listeners)
 			{
 				if (!listeners.Contains(listener)) listeners.Add(listener);
