@@ -34,6 +34,10 @@ namespace Privovia.Droid.Tools
 			return Settings.GetString (key, string.Empty);
 		}
 
+		public override String Get(String key, String defaultValue) {
+			return Context.GetSharedPreferences (Id, FileCreationMode.Private).GetString (key, defaultValue);
+		}
+
 		public void ExecuteOnFirstStart(Action<SettingsStore> cb)
 		{
 			// The flag is written before the callback runs, so a failing callback is not retried
