@@ -204,6 +204,9 @@ namespace Android
 
 		public static Activity[] Activities { get { lock (Stack) return Stack.ToArray(); } }
 
+		/// <summary>The open dialog that takes the taps, or null.</summary>
+		public static Dialog TopDialog { get { return Dialogs.LastOrDefault(); } }
+
 		internal static ActivityAttribute Attribute(Type t)
 		{
 			return t.GetCustomAttribute<ActivityAttribute>(false) ?? new ActivityAttribute();
