@@ -1,4 +1,4 @@
-// Stand-in for Android.Support.V4.App (Xamarin's support library): fragment activities, fragments,
+// Stand-in for Mono.Android with Xamarin's Android.Support.V4.App: fragment activities, fragments,
 // list and dialog fragments, and their manager.
 using System;
 using System.Collections.Generic;
