@@ -130,10 +130,10 @@ namespace Privovia.Droid
 						}
 
 						// This constructor lookup mirrors the one used for dialogs.
-						var myNewFragment = (Fragment)Activator.CreateInstance(viewtype, param);
+						var myNewFragment = (Android.Support.V4.App.Fragment)Activator.CreateInstance(viewtype, param);
 
 						// check if the fragment is already running
-						var existingFragment = (Fragment)activityWithFragments.SupportFragmentManager.FindFragmentById((int)viewId);
+						var existingFragment = (Android.Support.V4.App.Fragment)activityWithFragments.SupportFragmentManager.FindFragmentById((int)viewId);
 
 						// Replace when the container already holds a fragment, otherwise Add.
 						// Using Add on an occupied container would stack the fragments.
