@@ -115,9 +115,16 @@ namespace Android.App
 		public View FindViewById(int id) { return Content == null ? null : Content.FindViewById(id); }
 		public T FindViewById<T>(int id) where T : View { return FindViewById(id) as T; }
 
+		/// <summary>A finished activity's dialog does not show (Android refuses it a window).</summary>
 		public void Show()
 		{
 			Device.RunOnUi(() => {
+				var owner = Context as Activity;
+				if (owner != null && (owner.IsFinishing || owner.Parent != null && owner.Parent.IsFinishing))
+				{
+					Console.Error.WriteLine("dialog \"" + Title + "\" not shown: " + owner.GetType().Name + " is finishing");
+					return;
+				}
 				if (IsShowing || Context.Generation != Device.Generation) return;
 				Device.Dialogs.Add(this);
 				if (ShowListener != null) ShowListener.OnShow(this);

@@ -283,7 +283,7 @@ namespace Android
 		{
 			Invoke(() => {
 				Generation++;
-				lock (Stack) Stack.Clear();
+				lock (Stack) { Stack.ForEach(a => a.IsFinishing = true); Stack.Clear(); }
 				Dialogs.Clear();
 				lock (notes) notes.Clear();
 				LocationManager.Reset();
