@@ -35,10 +35,10 @@ namespace Android
 		internal static readonly List<Dialog> Dialogs = new List<Dialog>();
 		static readonly List<string> notes = new List<string>();
 
-		public static Assembly App { get; private set; }
-		public static string BaseDir { get; private set; }
+		internal static Assembly App { get; private set; }
+		internal static string BaseDir { get; private set; }
 		public static string DataDir { get; set; }
-		public static string PackageName { get; private set; }
+		internal static string PackageName { get; private set; }
 		public static Application Application { get; private set; }
 		public static bool NetworkOn = true;
 		public static Android.Util.DisplayMetrics DisplayMetrics = new Android.Util.DisplayMetrics { WidthPixels = 1080, HeightPixels = 1920, Xdpi = 480f, Ydpi = 480f };
@@ -89,7 +89,7 @@ namespace Android
 		}
 
 		/// <summary>The name of a resource id, as "Kind/name" ("android:Kind/name" for the platform's).</summary>
-		public static string NameOf(int id)
+		internal static string NameOf(int id)
 		{
 			string n;
 			if (names.TryGetValue(id, out n)) return n;
@@ -119,9 +119,9 @@ namespace Android
 
 		#region UI thread
 
-		public static bool OnUiThread { get { return Thread.CurrentThread == ui; } }
+		internal static bool OnUiThread { get { return Thread.CurrentThread == ui; } }
 
-		public static void Post(Action action)
+		internal static void Post(Action action)
 		{
 			lock (gate)
 			{
@@ -137,7 +137,7 @@ namespace Android
 		}
 
 		/// <summary>Runs inline on the UI thread, else posts to it.</summary>
-		public static void RunOnUi(Action action)
+		internal static void RunOnUi(Action action)
 		{
 			if (OnUiThread) action(); else Post(action);
 		}
@@ -180,7 +180,7 @@ namespace Android
 		}
 
 		/// <summary>Waits until the UI queue has been quiet for QuietMs (at most 20 s).</summary>
-		public static void WaitQuiet()
+		internal static void WaitQuiet()
 		{
 			var end = DateTime.UtcNow.AddSeconds(20);
 			while (DateTime.UtcNow < end)
@@ -296,13 +296,13 @@ namespace Android
 		#region Location
 
 		/// <summary>Gives a GPS fix; the provider appears if it was missing.</summary>
-		public static void Gps(double latitude, double longitude)
+		internal static void Gps(double latitude, double longitude)
 		{
 			LocationManager.Fix(new Location("gps") { Latitude = latitude, Longitude = longitude });
 		}
 
 		/// <summary>Disables the GPS provider and tells the listeners.</summary>
-		public static void GpsOff()
+		internal static void GpsOff()
 		{
 			LocationManager.Fix(null);
 		}

@@ -180,9 +180,7 @@ namespace Java.Lang
 {
 	public class Object
 	{
-		public object Value { get; private set; }
-
-		public static implicit operator Object(int value) { return new Object { Value = value }; }
+		public static implicit operator Object(int value) { return new Object(); }
 	}
 }
 

@@ -176,12 +176,11 @@ namespace Android.Widget
 
 		public string Text { get; set; }
 		public Typeface Typeface { get; private set; }
-		public int CurrentTextColor { get; private set; }
 		Color? color;
 
 		public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = tf; }
 
-		public void SetTextColor(Color c) { color = c; CurrentTextColor = c.ToArgb(); }
+		public void SetTextColor(Color c) { color = c; }
 
 		internal override IEnumerable<string> Parts()
 		{
@@ -248,8 +247,6 @@ namespace Android.Widget
 
 		public ChoiceMode ChoiceMode { get; set; }
 		public bool ItemsCanFocus { get; set; }
-		public int SelectedItemPosition { get; private set; }
-		public int CheckedItemPosition { get { return checkedPosition; } }
 
 		public event EventHandler<ItemClickEventArgs> ItemClick;
 
@@ -274,7 +271,7 @@ namespace Android.Widget
 				AddView(adapter.GetView(i, i < old.Count ? old[i] : null, this));
 		}
 
-		public void SetSelection(int position) { SelectedItemPosition = position; }
+		public void SetSelection(int position) { }
 
 		public void SetItemChecked(int position, bool value)
 		{
@@ -449,17 +446,15 @@ namespace Android.Graphics
 		}
 	}
 
+	/// <summary>Known by its name, which the screen shows.</summary>
 	public struct Color
 	{
-		readonly uint argb;
-
-		Color(uint argb, string name) { this.argb = argb; Name = name; }
+		Color(string name) { Name = name; }
 
 		public string Name { get; private set; }
-		public int ToArgb() { return unchecked((int)argb); }
 
-		public static Color ForestGreen { get { return new Color(0xFF228B22, "ForestGreen"); } }
-		public static Color Red { get { return new Color(0xFFFF0000, "Red"); } }
+		public static Color ForestGreen { get { return new Color("ForestGreen"); } }
+		public static Color Red { get { return new Color("Red"); } }
 	}
 }
 

@@ -12,7 +12,7 @@ using System.Web;
 
 namespace DeliveryServer {
 	public class OrderServer {
-		public static readonly string[] OrderFields = { "name", "phone", "order", "price", "lat", "lon" };
+		static readonly string[] OrderFields = { "name", "phone", "order", "price", "lat", "lon" };
 		static readonly JsonSerializerOptions json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		readonly HttpListener listener = new HttpListener();
@@ -29,7 +29,7 @@ namespace DeliveryServer {
 		}
 
 		/// <summary>Open when from &lt;= now &lt; to; when to &lt; from the range wraps past midnight.</summary>
-		public static bool IsOpen(TimeSpan from, TimeSpan to, TimeSpan now) {
+		static bool IsOpen(TimeSpan from, TimeSpan to, TimeSpan now) {
 			if(to < from)
 				return now >= from || now < to;
 			return from <= now && now < to;
