@@ -108,8 +108,10 @@ namespace Android.Locations
 			lock (listeners) return fix != null ? "gps" : null;
 		}
 
+		/// <summary>Needs a looper on the calling thread; here only the UI thread has one.</summary>
 		public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
 		{
+			if (!Device.OnUiThread) throw new Java.Lang.RuntimeException("Can't create handler inside thread that has not called Looper.prepare()");
 			Location now;
 			var context = listener as Context;
 			if (context != null && context.Generation != Device.Generation) return;
@@ -181,6 +183,11 @@ namespace Java.Lang
 	public class Object
 	{
 		public static implicit operator Object(int value) { return new Object(); }
+	}
+
+	public class RuntimeException : Exception
+	{
+		public RuntimeException(string message) : base(message) { }
 	}
 }
 

@@ -90,6 +90,10 @@ namespace DorroLin.Droid.Views
 		protected override void OnPause() {
 			base.OnPause ();
 			_locationManager.RemoveUpdates (this);
+			// The poll stops with the screen; OnResume starts it again while no provider is usable.
+			if (Timer != null) {
+				Timer.Dispose ();
+			}
 		}
 
 		/// <summary>
@@ -109,8 +113,9 @@ namespace DorroLin.Droid.Views
 				}
 				return false;
 			}
-			// Updates at most every 5 seconds or 10 metres.
-			_locationManager.RequestLocationUpdates (provider, 5000, 10.0f, this);
+			// Updates at most every 5 seconds or 10 metres. They need a looper, so they are requested
+			// on the UI thread, also when the poll's timer thread gets here.
+			RunOnUiThread (() => _locationManager.RequestLocationUpdates (provider, 5000, 10.0f, this));
 			return true;
 		}
 
@@ -118,8 +123,8 @@ namespace DorroLin.Droid.Views
 			bool result = StartLocationCheck (false);
 			System.Console.WriteLine (result);
 			if (result) {
-				// Stops polling without disposing the timer once updates are registered.
-				Timer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+				// Stops polling and releases the timer once updates are registered.
+				Timer.Dispose ();
 			}
 		}
 
@@ -143,6 +148,9 @@ namespace DorroLin.Droid.Views
 		{
 			if (provider == "gps") {
 				if (!StartLocationCheck (false)) {
+					if (Timer != null) {
+						Timer.Dispose ();
+					}
 					Timer = new System.Threading.Timer (LocationTimerCallback, null, 0 ,1000);
 				}
 			}
