@@ -46,11 +46,11 @@ namespace DorroLin {
 				if(row.Trim().Length == 0)
 					continue;
 
-				string[] cs = row.Split(';');
+				string[] cs = row.TrimEnd('\r').Split(';');
 
-				// A row with an empty fourth column starts a new section named by its first
-				// column; other rows go into the latest section with amount "0".
-				if(cs[3].Length == 0){
+				// A row with an empty or missing fourth column starts a new section named by its
+				// first column; other rows go into the latest section with amount "0".
+				if(cs.Length < 4 || cs[3].Length == 0){
 					if(cs[0].Length == 0)
 						continue;
 

@@ -89,8 +89,13 @@ namespace DorroLin.Droid.Views
 			base.OnResume ();
 			ButtonUpdate ();
 			OldGPS = Dep.Get<bool> ("hasGPS");
-			// Polls once per second starting immediately; each resume creates another timer.
+			// Polls once per second starting immediately, until OnPause stops it.
 			Timer = new System.Threading.Timer (TimerCallback, null, 0 ,1000);
+		}
+
+		protected override void OnPause() {
+			base.OnPause ();
+			Timer.Dispose ();
 		}
 
 		/// <summary>
