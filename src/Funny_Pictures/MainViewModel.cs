@@ -37,12 +37,15 @@ namespace Funny_Pictures
             Section = section;
 
             Fetcher = PictureFetcher.GetFetcherFor(domain, c);
-            // The handler may run off the UI thread, so the list and adapter are changed only
-            // inside RunOnUiThread.
+            // The handler may run off the UI thread, so the list, the adapter and the flags are
+            // changed only inside RunOnUiThread.
             Fetcher.OnPicturesDownloaded += new PictureFetcher.PicturesDownloadedEventHandler((s, e) =>
            {
                c.RunOnUiThread(() =>
                {
+                   // Late results of a fetcher that LoadNewDomain replaced are dropped.
+                   if (s != Fetcher)
+                       return;
                    foreach (var picture in e.Pictures)
                    {
                        // Pictures already in the list are skipped, as judged by FunnyPicture
@@ -51,9 +54,9 @@ namespace Funny_Pictures
                            Pictures.Add(picture);
                    }
                    Adapter.NotifyDataSetChanged();
+                   ArePhotosLoaded = true;
+                   Busy = false;
                });
-               ArePhotosLoaded = true;
-               Busy = false;
            });
 
             Fetcher.UseStoredNextPage();

@@ -68,7 +68,9 @@ namespace Funny_Pictures.Fetchers
             var result = new List<FunnyPicture>();
 
             var doc = new HtmlDocument();
-            doc.Load(e.Result);
+            using (var stream = e.Result)
+                doc.Load(stream);
+            ((WebClient)sender).Dispose();
 
             string thumbSrc = null;
             string imgSrc = null;
@@ -81,7 +83,7 @@ namespace Funny_Pictures.Fetchers
             foreach (var post in postNodes)
             {
                 HtmlNode img = post.Descendants("img").FirstOrDefault();
-                if (img != null)
+                if (img != null && img.Attributes["src"] != null)
                 {
                     // Only the first image of each post is used, and its URL serves as both full
                     // image and thumbnail.

@@ -67,7 +67,9 @@ namespace Funny_Pictures.Fetchers
             var result = new List<FunnyPicture>();
 
             var doc = new HtmlDocument();
-            doc.Load(e.Result);
+            using (var stream = e.Result)
+                doc.Load(stream);
+            ((WebClient)sender).Dispose();
 
             string thumbSrc = null;
             string imgSrc = null;
@@ -80,6 +82,8 @@ namespace Funny_Pictures.Fetchers
 
             foreach (var post in postNodes)
             {
+                // Each post starts empty, so nothing is carried over from the post before.
+                thumbSrc = imgSrc = title = link = null;
                 HtmlNode header = post.Element("h2");
                 if (header != null)
                 {
@@ -91,13 +95,15 @@ namespace Funny_Pictures.Fetchers
                 }
 
                 HtmlNode img = post.Descendants("img").FirstOrDefault();
-                if (img != null)
+                if (img != null && img.Attributes["src"] != null)
                 {
                     imgSrc = thumbSrc = img.Attributes["src"].Value;
                 }
 
-                // Unlike the other image fetchers, GIFs are not filtered out here.
-                result.Add(new FunnyPicture(Context) { ImageUrl = imgSrc, ThumbnailUrl = thumbSrc, Title = title, ImageLocation = link });
+                // Unlike the other image fetchers, GIFs are not filtered out here. A post without
+                // an image is skipped.
+                if (imgSrc != null)
+                    result.Add(new FunnyPicture(Context) { ImageUrl = imgSrc, ThumbnailUrl = thumbSrc, Title = title, ImageLocation = link });
             }
 
             RaisePictureDownloadedEvent(this, new PicturesDownloadedEventArgs { Pictures = result });

@@ -67,7 +67,9 @@ namespace Funny_Pictures.Fetchers
             var result = new List<FunnyPicture>();
 
             var doc = new HtmlDocument();
-            doc.Load(e.Result);
+            using (var stream = e.Result)
+                doc.Load(stream);
+            ((WebClient)sender).Dispose();
 
             string thumbSrc = null;
             string imgSrc = null;
@@ -80,6 +82,8 @@ namespace Funny_Pictures.Fetchers
 
             foreach (var post in postNodes)
             {
+                // A post without a header gets no title or link of the post before.
+                title = link = null;
                 // Searches all descendants, so an h2 nested deeper inside the post is still found.
                 HtmlNode header = post.Descendants("h2").FirstOrDefault();
                 if (header != null)
@@ -89,7 +93,7 @@ namespace Funny_Pictures.Fetchers
                 }
 
                 HtmlNode img = post.Descendants("img").FirstOrDefault();
-                if (img != null)
+                if (img != null && img.Attributes["src"] != null)
                 {
                     // Image and thumbnail share one URL.
                     imgSrc = thumbSrc = img.Attributes["src"].Value;

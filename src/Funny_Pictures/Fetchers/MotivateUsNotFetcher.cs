@@ -80,7 +80,9 @@ namespace Funny_Pictures.Fetchers
             var result = new List<FunnyPicture>();
 
             var doc = new HtmlDocument();
-            doc.Load(e.Result);
+            using (var stream = e.Result)
+                doc.Load(stream);
+            ((WebClient)sender).Dispose();
 
             // Matches only divs whose id is exactly "post", ignoring case.
             IEnumerable<HtmlNode> postNodes = doc.DocumentNode.Descendants("div")
@@ -106,15 +108,17 @@ namespace Funny_Pictures.Fetchers
                 }
 
                 HtmlNode img = post.Descendants("img").FirstOrDefault();
-                if (img != null)
+                if (img != null && img.Attributes["src"] != null)
                 {
                     // Image sources are relative, so the site root is prefixed; for example,
                     // "/img/a.jpg" becomes BaseUrl + "/img/a.jpg".
                     imgSrc = thumbSrc = BaseUrl + img.Attributes["src"].Value;
                 }
 
-                // The post link is also relative and gets the same prefix.
-                result.Add(new FunnyPicture(Context) { ImageUrl = imgSrc, ThumbnailUrl = thumbSrc, Title = title, ImageLocation = BaseUrl + link });
+                // The post link is also relative and gets the same prefix. A post without an
+                // image is skipped.
+                if (imgSrc != null)
+                    result.Add(new FunnyPicture(Context) { ImageUrl = imgSrc, ThumbnailUrl = thumbSrc, Title = title, ImageLocation = BaseUrl + link });
             }
 
             RaisePictureDownloadedEvent(this, new PicturesDownloadedEventArgs { Pictures = result });

@@ -64,7 +64,10 @@ namespace Funny_Pictures.Fetchers
 
             var doc = new HtmlDocument();
             // The response is decompressed before it is parsed as HTML.
-            doc.Load(MyApp.Decompress(e.Result));
+            using (var stream = e.Result)
+            using (var decompressed = MyApp.Decompress(stream))
+                doc.Load(decompressed);
+            ((WebClient)sender).Dispose();
 
             string thumbSrc = null;
             string imgSrc = null;
@@ -76,12 +79,12 @@ namespace Funny_Pictures.Fetchers
             foreach (var post in postNodes)
             {
                 HtmlNode img = post.Descendants("img").FirstOrDefault();
-                if (img != null)
+                if (img != null && img.Attributes["src"] != null)
                 {
                     imgSrc = thumbSrc = img.Attributes["src"].Value;
-                    // Both conditions must hold: the image is not a GIF and it is served from
-                    // media.tumblr.com.
-                    if (!imgSrc.EndsWith(".gif") && imgSrc.Contains("media.tumblr.com"))
+                    // The image is not a GIF, it is served from media.tumblr.com, and it is not
+                    // already taken from a matched container around the post.
+                    if (!imgSrc.EndsWith(".gif") && imgSrc.Contains("media.tumblr.com") && !result.Any(p => p.ImageUrl == imgSrc))
                         result.Add(new FunnyPicture(Context) { ImageUrl = imgSrc, ThumbnailUrl = thumbSrc, Title = string.Empty });
                 }
             }
