@@ -172,7 +172,10 @@ namespace Tests
 			Device.Execute("positive");
 			AndroidUI.ShowPrompt(host, t => answers.Add(t), title: "Name");
 			Assert.Contains("closed: dialog \"Name\"", Device.Execute("negative"));
-			Assert.Equal(new object[] { true, false, "Ann" }, answers);
+			AndroidUI.ShowPrompt(host, t => answers.Add(t), def: "Bob", title: "Name");
+			Device.Screen();
+			Device.Execute("positive");
+			Assert.Equal(new object[] { true, false, "Ann", "Bob" }, answers);
 		}
 
 		[Fact]
@@ -197,6 +200,20 @@ namespace Tests
 			Assert.Single(screen.Split('\n'), l => l.StartsWith("dialog"));
 			progress.UpdateIndicator("3");
 			Assert.Contains("dialog \"Senden\"\n  message: 3", Device.Screen());
+			progress.HideIndicator();
+			Assert.Contains("closed: dialog \"Senden\"", Device.Screen());
+
+			// A hide and a show from another thread, both queued before the UI thread runs the hide.
+			progress.ShowIndicator(host, "Laden", "1");
+			Device.Screen();
+			Device.Invoke(() => {
+				var worker = new System.Threading.Thread(() => { progress.HideIndicator(); progress.ShowIndicator(host, "Senden", "2"); });
+				worker.Start();
+				worker.Join();
+			});
+			screen = Device.Screen();
+			Assert.Contains("\ndialog \"Senden\"", screen);
+			Assert.DoesNotContain("error:", screen);
 			progress.HideIndicator();
 			Assert.Contains("closed: dialog \"Senden\"", Device.Screen());
 			Assert.Throws<ArgumentException>(() => progress.ShowIndicator(notActivity, "x", "y"));

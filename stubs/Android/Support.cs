@@ -23,6 +23,7 @@ namespace Android.Support.V4.App
 
 		public FragmentActivity Activity { get; internal set; }
 		public View View { get; internal set; }
+		public bool RetainInstance { get; set; }
 
 		public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
 		public virtual void OnActivityCreated(Bundle savedInstanceState) { }

@@ -54,6 +54,8 @@ namespace Privovia.Droid.Helpers
 		protected List<Privovia.Helpers.KeyValuePair<TValue>> Items { get; set; }
 
 		public SpinnerDialogFragment() : base(){
+			// Retained over a rotation, so Items and the OnSave subscribers stay.
+			RetainInstance = true;
 		}
 
 		protected override void InitializeDialog (Android.App.AlertDialog.Builder builder)
@@ -76,7 +78,7 @@ namespace Privovia.Droid.Helpers
 			this.Items = items;
 			for(int i = 0; i < items.Count; i++){
 				// The first match wins. Without a match, the first item is the default.
-				if (Items[i].Value.Equals(defaultValue)){
+				if (Equals(Items[i].Value, defaultValue)){
 					this.DefaultPosition = i;
 					return;
 				}

@@ -35,6 +35,8 @@ namespace Privovia.Droid.Tools
 			DiaView.RunOnUiThread (() => {
 				if (Dia == null)
 				{
+					// A HideIndicator queued before this cleared DiaView, so it is set again.
+					DiaView = (Activity) view;
 					Dia = ProgressDialog.Show (DiaView, title, message, indeterminate, false);
 				}
 				else 
@@ -84,7 +86,7 @@ namespace Privovia.Droid.Tools
 			}
 
 			// Fields are cleared inside the UI-thread callback, so a ShowIndicator queued before
-			// it still sees the old dialog.
+			// it still sees the old dialog; one queued after it sets DiaView again.
 			DiaView.RunOnUiThread (() => {
 				Dia.Dismiss ();
 

@@ -22,8 +22,8 @@ namespace Privovia.Droid.Tools
 				throw new ArgumentNullException ("parentActivity is null!");
 			}
 
-			// The fragment is created with an empty constructor and fields set afterwards, so
-			// these values are lost if Android recreates it after rotation.
+			// The fragment is created with an empty constructor and fields set afterwards; it is
+			// retained, so Android keeps these values over a rotation instead of recreating it.
 			DatePickerDialogFragment frag = new DatePickerDialogFragment{
 				Date = preset.Value, Callback = callback
 			};
@@ -90,6 +90,7 @@ namespace Privovia.Droid.Tools
 				
 				EditText txt = new EditText(context);
 				txt.InputType = type;
+				txt.Text = def;
 				
 				diag.SetView (txt);
 				diag.SetPositiveButton ("OK", (sender, e) => {
@@ -111,6 +112,7 @@ namespace Privovia.Droid.Tools
 			/// </summary>
 			public DatePickerDialogFragment() {
 				this.Date = DateTime.Now;
+				this.RetainInstance = true;
 			}
 
 			public void OnDateSet(DatePicker view, int year, int monthOfYear, int dayOfMonth) {
@@ -144,6 +146,7 @@ namespace Privovia.Droid.Tools
 			
 			public TimePickerDialogFragment() {
 				Date = DateTime.Now;
+				RetainInstance = true;
 			}
 			
 			public void OnTimeSet(TimePicker view, int hourOfDay, int minute) {
