@@ -301,12 +301,24 @@ namespace Tests
 				var seen = new List<string>();
 				db.QueryLoop<Row>((r, i) => { seen.Add(r.Name + i); return false; }, "SELECT * FROM Row ORDER BY Id");
 				Assert.Equal(new[] { "a0" }, seen);
+				db.QueryObject<Row>("SELECT * FROM Row ORDER BY Id");
+				db.QueryCommand("DROP TABLE Row");
 				db.Reset();
 				Assert.False(File.Exists(db.FilePath));
 				Assert.Equal(1, db.QueryScalar<int>("SELECT COUNT(*) FROM Row"));
 				Assert.Equal(2, news);
 			}
 			finally { db.Reset(); }
+
+			var scripts = new Queue<string[]>(new[] { new[] { "CREATE TABLE T (A INTEGER)", "INSERT INTO Nope VALUES (1)" }, new[] { "CREATE TABLE T (A INTEGER)", "INSERT INTO T VALUES (1)" } });
+			var failing = new AndroidSQLiteDatabase(new DependencyContainer(), "privovia-test-" + Guid.NewGuid().ToString("N"));
+			failing.OnNew += scripts.Dequeue;
+			try
+			{
+				Assert.ThrowsAny<Exception>(() => failing.QueryScalar<int>("SELECT COUNT(*) FROM T"));
+				Assert.Equal(1, failing.QueryScalar<int>("SELECT COUNT(*) FROM T"));
+			}
+			finally { failing.Reset(); }
 		}
 
 		[Fact]
@@ -321,6 +333,7 @@ namespace Tests
 				Assert.Null(db.QueryObject<Row>("SELECT * FROM Row WHERE Id = 9"));
 				Assert.Empty(db.QueryObjects<Row>("SELECT * FROM Row WHERE Id = 9"));
 				Assert.Equal(0, db.QueryScalar<int>("SELECT Size FROM Row WHERE Id = 9"));
+				Assert.Equal(0, db.QueryScalar<int>("SELECT MAX(Size) FROM Row WHERE Id = 9"));
 			}
 			finally { db.Reset(); }
 		}

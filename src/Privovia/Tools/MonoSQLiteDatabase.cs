@@ -12,8 +12,7 @@ namespace Privovia.Tools
         private Mono.Data.Sqlite.SqliteConnection Con;
 
         /// <summary>
-        /// Serializes every command on the single shared connection. The connect step itself runs
-        /// outside this lock.
+        /// Serializes every command and the connect step on the single shared connection.
         /// </summary>
         protected Object DbLock = new Object();
 
@@ -28,55 +27,67 @@ namespace Privovia.Tools
         /// </summary>
         protected override void Connect()
         {
-            if (IsConnected)
-                return;
-
-            bool exists = false;
-            // An in-memory database is never a file, so exists stays false and the startup script
-            // runs on every connect.
-            if (this.FilePath != ":memory:")
+            lock (DbLock)
             {
-                exists = System.IO.File.Exists(FilePath);
+                if (IsConnected)
+                    return;
 
-                // CreateFile makes an empty file, so after this the file exists but has no schema
-                // yet.
+                bool exists = false;
+                // An in-memory database is never a file, so exists stays false and the startup script
+                // runs on every connect.
+                if (this.FilePath != ":memory:")
+                {
+                    exists = System.IO.File.Exists(FilePath);
+
+                    // CreateFile makes an empty file, so after this the file exists but has no schema
+                    // yet.
+                    if (!exists)
+                    {
+                        Mono.Data.Sqlite.SqliteConnection.CreateFile(FilePath);
+                    }
+                }
+
+                Con = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + FilePath);
+                Con.Open();
+                // The flag must be set before the startup script runs, because QueryCommand would
+                // otherwise call Connect again.
+                IsConnected = true;
+                Dep.Log("Opened db file '" + FilePath + "'");
+
                 if (!exists)
                 {
-                    Mono.Data.Sqlite.SqliteConnection.CreateFile(FilePath);
-                }
-            }
+                    Log("database is new. Collecting startup script.");
 
-            Con = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + FilePath);
-            Con.Open();
-            // The flag must be set before the startup script runs, because QueryCommand would
-            // otherwise call Connect again.
-            IsConnected = true;
-            Dep.Log("Opened db file '" + FilePath + "'");
+                    // Must return an array, possibly empty. A null return throws on Length.
+                    var initialScript = InvokeOnNew();
 
-            if (!exists)
-            {
-                Log("database is new. Collecting startup script.");
-
-                // Must return an array, possibly empty. A null return throws on Length.
-                var initialScript = InvokeOnNew();
-
-                Log("starting to execute " + initialScript.Length + " initial SQLite commands:");
-                if (initialScript.Length > 0)
-                {
-                    // Running the whole script in one transaction makes it much faster, and it is
-                    // applied as a single unit. If a statement throws, END is never reached and
-                    // the transaction stays open.
-                    QueryCommand("BEGIN TRANSACTION");
-
-                    foreach (var sql in initialScript)
+                    Log("starting to execute " + initialScript.Length + " initial SQLite commands:");
+                    if (initialScript.Length > 0)
                     {
-                        var cmd = Con.CreateCommand();
-                        cmd.CommandText = sql;
-                        Dep.Log("... executing: " + sql);
-                        cmd.ExecuteNonQuery();
-                    }
+                        // Running the whole script in one transaction makes it much faster, and it is
+                        // applied as a single unit. If a statement throws, the transaction is rolled
+                        // back and the file deleted, so the next connect runs the script again.
+                        QueryCommand("BEGIN TRANSACTION");
 
-                    QueryCommand("END TRANSACTION");
+                        try
+                        {
+                            foreach (var sql in initialScript)
+                            {
+                                using var cmd = Con.CreateCommand();
+                                cmd.CommandText = sql;
+                                Dep.Log("... executing: " + sql);
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
+                        catch
+                        {
+                            QueryCommand("ROLLBACK TRANSACTION");
+                            Reset();
+                            throw;
+                        }
+
+                        QueryCommand("END TRANSACTION");
+                    }
                 }
             }
         }
@@ -101,9 +112,7 @@ namespace Privovia.Tools
                     var resultObject = new T();
 
                     Log("executing: " + cmd.CommandText);
-                    // The reader is never disposed explicitly; it is released together with the
-                    // command.
-                    Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
+                    using Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
 
                     if (reader.Read())
                     {
@@ -130,7 +139,7 @@ namespace Privovia.Tools
                 using (Mono.Data.Sqlite.SqliteCommand cmd = this.CreateCommand(query, parameters))
                 {
                     Log("executing: " + cmd.CommandText);
-                    Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
+                    using Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
 
                     var li = new List<T>();
 
@@ -158,15 +167,15 @@ namespace Privovia.Tools
                 {
                     Log("executing: " + cmd.CommandText);
 
-                    // ExecuteScalar returns null when there is no row and DBNull for a NULL value.
-                    // Only the first case maps to default(T); DBNull fails in ChangeType.
+                    // ExecuteScalar returns null when there is no row and DBNull for a NULL value;
+                    // both map to default(T).
                     object raw = cmd.ExecuteScalar();
 
                     // raw is null for example this case:
                     //             string sql = "SELECT raf FROM Brands WHERE id=@id"; int raf = dep.GetDatabase().QueryScalar<int>(...);
                     //             This will raise an exception on the last ":", because cmd.ExecuteScalar() returns null, not
 
-                    if (raw == null)
+                    if (raw == null || raw is DBNull)
                         return default(T);
                     else
                         return (T)Convert.ChangeType(raw, typeof(T));
@@ -204,7 +213,7 @@ namespace Privovia.Tools
                 {
                     Log("executing: " + cmd.CommandText);
 
-                    Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
+                    using Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
                     int current = 0;
 
                     while (reader.Read())
