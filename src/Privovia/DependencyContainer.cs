@@ -35,10 +35,10 @@ namespace Privovia
             if (!Table.ContainsKey(id))
                 throw new ArgumentException("There is no dependency object registered for '" + id + "'");
 
-            var type = Table[id].GetType();
+            var type = Table[id] == null ? "null" : Table[id].GetType().FullName;
 
             if (!(Table[id] is T))
-                throw new ArgumentException("The dependency object for '" + id + "' of type '" + type.FullName + "' cannot be cast as '" + typeof(T).FullName + "'");
+                throw new ArgumentException("The dependency object for '" + id + "' of type '" + type + "' cannot be cast as '" + typeof(T).FullName + "'");
 
             return (T)Table[id];
         }

@@ -31,8 +31,7 @@ namespace Privovia
         /// <param name="controller"></param>
         public void AddController(string id, ViewController controller)
         {
-            // Ids are stored lowercased. Contains does not lowercase its argument, so it only
-            // matches lowercase ids.
+            // Ids are stored lowercased; Contains lowercases its argument too.
             id = id.ToLower();
 
             if (ControllerTable.ContainsKey(id))
@@ -66,7 +65,7 @@ namespace Privovia
 
         public bool Contains(string id)
         {
-            return ControllerTable.ContainsKey(id);
+            return ControllerTable.ContainsKey(id.ToLower());
         }
     }
 }

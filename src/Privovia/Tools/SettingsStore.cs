@@ -45,9 +45,8 @@ namespace Privovia.Tools
 			if (!Loaded){
 				Load();
 			}
-			Table[key] = value;
-			// Only the save is locked. The table write above it is outside the lock.
 			lock (WriteLock){
+				Table[key] = value;
 				Save();
 			}
 		}
