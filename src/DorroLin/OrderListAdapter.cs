@@ -67,15 +67,15 @@ namespace DorroLin {
 			} else {
 				secheaderBox.Visibility = ViewStates.Gone;
 			}
-			TextView itemTitle;
-			TextView itemTitle2;
+			TextView itemAmount;
+			TextView itemName;
 			TextView itemSubtitle;
 			TextView itemPrice;
 			if(item.isMultiline()) {
 				LinearLayout multiline = itemLayout.FindViewById (Resource.Id.orderItemLayoutLong) as LinearLayout;
 				multiline.Visibility = ViewStates.Visible;
-				itemTitle = itemLayout.FindViewById (Resource.Id.orderItemAmountLong) as TextView;
-				itemTitle2 = itemLayout.FindViewById (Resource.Id.orderItemNameLong) as TextView;
+				itemAmount = itemLayout.FindViewById (Resource.Id.orderItemAmountLong) as TextView;
+				itemName = itemLayout.FindViewById (Resource.Id.orderItemNameLong) as TextView;
 				itemSubtitle = itemLayout.FindViewById (Resource.Id.orderItemSubtitle) as TextView;
 				itemPrice = itemLayout.FindViewById (Resource.Id.orderItemPriceLong) as TextView;
 				LinearLayout singleline = itemLayout.FindViewById (Resource.Id.orderItemLayout) as LinearLayout;
@@ -84,16 +84,16 @@ namespace DorroLin {
 			} else {
 				LinearLayout singleline = itemLayout.FindViewById (Resource.Id.orderItemLayout) as LinearLayout;
 				singleline.Visibility = ViewStates.Visible;
-				itemTitle = itemLayout.FindViewById (Resource.Id.orderItemAmount) as TextView;
-				itemTitle2 = itemLayout.FindViewById (Resource.Id.orderItemName) as TextView;
+				itemAmount = itemLayout.FindViewById (Resource.Id.orderItemAmount) as TextView;
+				itemName = itemLayout.FindViewById (Resource.Id.orderItemName) as TextView;
 				itemPrice = itemLayout.FindViewById (Resource.Id.orderItemPrice) as TextView;
 				LinearLayout multiline = itemLayout.FindViewById (Resource.Id.orderItemLayoutLong) as LinearLayout;
 				multiline.Visibility = ViewStates.Gone;
 			}
 
 			// Zero amount shows nothing instead of "0x".
-			itemTitle.Text = (item.Amount == 0) ? string.Empty : item.Amount + "x";
-			itemTitle2.Text = item.FullTitle();
+			itemAmount.Text = (item.Amount == 0) ? string.Empty : item.Amount + "x";
+			itemName.Text = item.FullTitle();
 			itemPrice.Text = item.Price.ToString();
 
 			return itemLayout;

@@ -52,10 +52,10 @@ namespace Privovia.Droid
 				return;
 			}
 
-			string parameterGetter = Intent.GetStringExtra("cc_parametermap_id");
-			Parameters = this.Container.getViewParameters(parameterGetter);
+			string parameterMapId = Intent.GetStringExtra("cc_parametermap_id");
+			Parameters = this.Container.getViewParameters(parameterMapId);
 			if (Parameters == null){
-				throw new InvalidOperationException("The parameters could not be retrieved for id '" + parameterGetter + "'. Make sure you instantiated the view via AndroidController.");
+				throw new InvalidOperationException("The parameters could not be retrieved for id '" + parameterMapId + "'. Make sure you instantiated the view via AndroidController.");
 			}
 
 			this.Dep = Parameters.Get<DependencyContainer>("__dep__");

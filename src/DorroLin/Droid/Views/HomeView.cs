@@ -33,12 +33,12 @@ namespace DorroLin.Droid.Views
 
 			// The same font is applied to the title and both contact buttons.
 			Typeface font = Typeface.CreateFromAsset(Assets, "fonts/CourierNewBold.ttf");
-			TextView l12 = FindViewById<TextView> (Resource.Id.ScreenName);
-			l12.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
-			TextView l22 = FindViewById<TextView> (Resource.Id.call);
-			l22.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
-			TextView l25 = FindViewById<TextView> (Resource.Id.mail);
-			l25.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
+			TextView screenName = FindViewById<TextView> (Resource.Id.ScreenName);
+			screenName.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
+			TextView call = FindViewById<TextView> (Resource.Id.call);
+			call.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
+			TextView mail = FindViewById<TextView> (Resource.Id.mail);
+			mail.SetTypeface(font, Android.Graphics.TypefaceStyle.Italic);
 
 			// The status text view is shared through the dependency container so other parts can
 			// write to it.

@@ -62,8 +62,8 @@ namespace DorroLin.Droid.Views
 				}
 			}
 
-			LinearLayout botherEllayout = FindViewById<LinearLayout> (Resource.Id.orderButtonLayoutEnabled);
-			botherEllayout.Click += (sender, e) => {
+			LinearLayout enabledLayout = FindViewById<LinearLayout> (Resource.Id.orderButtonLayoutEnabled);
+			enabledLayout.Click += (sender, e) => {
 				// Checked again on click because both flags can change after the layout was
 				// chosen.
 				if (!Dep.Get<bool>("isOpen") || !Dep.Get<bool>("hasGPS")) {
@@ -131,8 +131,8 @@ namespace DorroLin.Droid.Views
 					LinearLayout enabledLayout = FindViewById<LinearLayout> (Resource.Id.orderButtonLayoutEnabled);
 					enabledLayout.Visibility = ViewStates.Visible;
 					enabledLayout.Visibility = ViewStates.Gone;
-					LinearLayout orderLayout = FindViewById<LinearLayout> (Resource.Id.orderButtonLayoutDisabled);
-					orderLayout.Visibility = ViewStates.Visible;
+					LinearLayout closedLayout = FindViewById<LinearLayout> (Resource.Id.orderButtonLayoutDisabled);
+					closedLayout.Visibility = ViewStates.Visible;
 					if (!Dep.Get<bool> ("hasGPS") && Dep.Get<bool> ("isOpen")) {
 						TextView btext = FindViewById<TextView> (Resource.Id.orderButtonTextClosed);
 						btext.Text = "Bestellung nicht möglich (GPS)";
@@ -212,12 +212,12 @@ namespace DorroLin.Droid.Views
 			LayoutInflater layoutInflater = LayoutInflater.From (this);
 			View view = layoutInflater.Inflate (Resource.Layout.OrderDataView, null);
 			if (name.Length != 0) {
-				EditText edit1 = (EditText)view.FindViewById<EditText>(Resource.Id.orderDataName);
-				edit1.Text = name;
+				EditText nameEdit = (EditText)view.FindViewById<EditText>(Resource.Id.orderDataName);
+				nameEdit.Text = name;
 			}
 			if (telephone.Length != 0) {
-				EditText edit2 = (EditText)view.FindViewById<EditText>(Resource.Id.orderDataTelephone);
-				edit2.Text = telephone;
+				EditText telephoneEdit = (EditText)view.FindViewById<EditText>(Resource.Id.orderDataTelephone);
+				telephoneEdit.Text = telephone;
 			}
 			var alertbuilder = new AlertDialog.Builder (this);
 			alertbuilder.SetTitle ("Bestelldaten");
