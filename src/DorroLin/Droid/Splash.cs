@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 
 using Privovia;
-using C = Privovia;
 using Privovia.Tools;
 using Privovia.Droid.Tools;
 

@@ -133,7 +133,7 @@ namespace Privovia.Droid
 						var myNewFragment = (Android.Support.V4.App.Fragment)Activator.CreateInstance(viewtype, param);
 
 						// check if the fragment is already running
-						var existingFragment = (Android.Support.V4.App.Fragment)activityWithFragments.SupportFragmentManager.FindFragmentById((int)viewId);
+						var existingFragment = activityWithFragments.SupportFragmentManager.FindFragmentById((int)viewId);
 
 						// Replace when the container already holds a fragment, otherwise Add.
 						// Using Add on an occupied container would stack the fragments.

@@ -13,7 +13,6 @@ using Java.Util;
 using Android.Support.V4.App;
 
 using Privovia;
-using C = Privovia;
 using Privovia.Tools;
 using Privovia.Droid;
 using Privovia.Droid.Tools;
@@ -42,16 +41,16 @@ namespace DorroLin.Droid.Views
 
 			// The status text view is shared through the dependency container so other parts can
 			// write to it.
-			this.Dep.Set("status", (TextView)FindViewById<TextView>(Resource.Id.statusText));
+			this.Dep.Set("status", FindViewById<TextView>(Resource.Id.statusText));
 
-			TextView toOrder = (TextView)FindViewById<TextView>(Resource.Id.toOrder);
+			TextView toOrder = FindViewById<TextView>(Resource.Id.toOrder);
 			toOrder.Click +=  delegate(object sender, EventArgs e) {
 				// Starts the phone dialer with the shop number rather than opening the order form.
 				Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("tel:+490000000000"));
 				StartActivity(intent);
 			};
 
-			TextView toContact = (TextView)FindViewById<TextView>(Resource.Id.toContact);
+			TextView toContact = FindViewById<TextView>(Resource.Id.toContact);
 			toContact.Click +=  delegate(object sender, EventArgs e) {
 				// Opens the messaging app addressed to the shop number.
 				Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("sms:+490000000000"));

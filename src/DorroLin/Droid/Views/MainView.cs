@@ -71,11 +71,11 @@ namespace DorroLin.Droid.Views
 				Dep.Set ("isOpen", j ["payload"] ["hours"].ToString () == "1");
 				//Update UI
 				RunOnUiThread (() => {
-					TextView statusview = (TextView) Dep.Get<TextView>("status");
+					TextView statusview = Dep.Get<TextView>("status");
 					statusview.Text = Dep.Get<bool>("isOpen") ? "Geöffnet" : "Geschlossen";
 					statusview.SetTextColor((Dep.Get<bool>("isOpen")) ? global::Android.Graphics.Color.ForestGreen : global::Android.Graphics.Color.Red);
-					((ViewGroup) TabHost.TabWidget).GetChildAt(1).Enabled = true;
-					ImageView imgview = (ImageView) ((ViewGroup) TabHost.TabWidget).GetChildAt(1).FindViewById(Android.Resource.Id.Icon);
+					TabHost.TabWidget.GetChildAt(1).Enabled = true;
+					ImageView imgview = (ImageView) TabHost.TabWidget.GetChildAt(1).FindViewById(Android.Resource.Id.Icon);
 					imgview.SetImageDrawable(Resources.GetDrawable(Resource.Drawable.bestellung));
 					ProgressIndicator.HideIndicator();
 				});
@@ -177,8 +177,8 @@ namespace DorroLin.Droid.Views
 				alert.SetMessage ("Es konnte keine Verbindung zum Server aufgebaut werden.");
 				alert.SetNeutralButton ("OK", DialogOnClose);
 				alert.Show ();
-				((ViewGroup) TabHost.TabWidget).GetChildAt(1).Enabled = false;
-				ImageView imgview = (ImageView) ((ViewGroup) TabHost.TabWidget).GetChildAt(1).FindViewById(Android.Resource.Id.Icon);
+				TabHost.TabWidget.GetChildAt(1).Enabled = false;
+				ImageView imgview = (ImageView) TabHost.TabWidget.GetChildAt(1).FindViewById(Android.Resource.Id.Icon);
 				imgview.SetImageDrawable(Resources.GetDrawable(Resource.Drawable.bestellungDisabled));
 			});
 		}

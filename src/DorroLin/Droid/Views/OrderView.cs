@@ -158,8 +158,8 @@ namespace DorroLin.Droid.Views
 		void OnPositiveButtonClick (object sender, DialogClickEventArgs e)
 		{
 			AlertDialog dialog = (AlertDialog)sender;
-			EditText name = (EditText)dialog.FindViewById<EditText>(Resource.Id.orderDataName);
-			EditText telephone = (EditText)dialog.FindViewById<EditText> (Resource.Id.orderDataTelephone);
+			EditText name = dialog.FindViewById<EditText>(Resource.Id.orderDataName);
+			EditText telephone = dialog.FindViewById<EditText> (Resource.Id.orderDataTelephone);
 			// Opening status can change between opening the dialog and pressing the button.
 			if (!Dep.Get<bool> ("isOpen")) {
 				AlertDialog.Builder alert2 = new AlertDialog.Builder (this);
@@ -212,11 +212,11 @@ namespace DorroLin.Droid.Views
 			LayoutInflater layoutInflater = LayoutInflater.From (this);
 			View view = layoutInflater.Inflate (Resource.Layout.OrderDataView, null);
 			if (name.Length != 0) {
-				EditText nameEdit = (EditText)view.FindViewById<EditText>(Resource.Id.orderDataName);
+				EditText nameEdit = view.FindViewById<EditText>(Resource.Id.orderDataName);
 				nameEdit.Text = name;
 			}
 			if (telephone.Length != 0) {
-				EditText telephoneEdit = (EditText)view.FindViewById<EditText>(Resource.Id.orderDataTelephone);
+				EditText telephoneEdit = view.FindViewById<EditText>(Resource.Id.orderDataTelephone);
 				telephoneEdit.Text = telephone;
 			}
 			var alertbuilder = new AlertDialog.Builder (this);
