@@ -29,9 +29,9 @@ namespace DorroLin {
 				foreach (List<string> row in data[key]) {
 					// Columns 1 to 4 are title, subtitle, hint and price; column 0 is not used
 					// here.
-					items.Add (new OrderItem() {Title = row[1], 
-						Subtitle = row[2], Hint = row[3], 
-						Price = row[4], Section = key,
+					items.Add (new OrderItem() {Title = row[OrderTableModel.TitleIndex], 
+						Subtitle = row[OrderTableModel.SubtitleIndex], Hint = row[OrderTableModel.HintIndex], 
+						Price = row[OrderTableModel.PriceIndex], Section = key,
 						Index = Array.IndexOf(data[key].ToArray(), row),
 						First = (Array.IndexOf(data[key].ToArray(), row) == 0)});
 				}

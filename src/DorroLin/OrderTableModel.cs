@@ -94,13 +94,11 @@ namespace DorroLin {
 		}
 
 		public List<string> getRow(string Section, int Row) {
-			return indexedRows [Section] [
-				      Row];
-			}
+			return indexedRows [Section] [Row];
+		}
 
-			public void setRowAmount(string section, int index, string Amount) {
-			indexedRows [section] [index] [0]
-				 = Amount;
+		public void setRowAmount(string section, int index, string Amount) {
+			indexedRows [section] [index] [AmountIndex] = Amount;
 		}
 
 		public void resetAmounts() {
@@ -112,20 +110,16 @@ namespace DorroLin {
 		}
 
 		public int getSectionCount(string section) {
-				return indexedRows [section]
-					.
-					Count;
+			return indexedRows [section].Count;
 		}
 
 		public int getRowCount() {
-					int count = 0;
+			int count = 0;
 
 			foreach (String key in indexedRows.Keys) {
-				count += indexedRows [key]
-					.
-					Count;
+				count += indexedRows [key].Count;
 			}
-					return count;
+			return count;
 		}
 
 		public decimal getPrice() {
