@@ -54,17 +54,14 @@ namespace Privovia.Helpers
             // interval divides by zero and yields infinity or NaN.
             float s = (destinationIntervalMaximum - destinationIntervalMinimum) / (sourceIntervalMaximum - sourceIntervalMinimum);
             float t = destinationIntervalMaximum - (s * sourceIntervalMaximum);
-            float d_value = ((s * sourceValue) + t);
-            return d_value;
+            return (s * sourceValue) + t;
         }
 
         public static float AngleBetweenPoints(System.Drawing.PointF a, System.Drawing.PointF b)
         {
             // The x difference is reversed (a minus b), so the sign of the horizontal component is
             // mirrored relative to plain atan2.
-            float rad = (float) Math.Atan2(b.Y - a.Y, a.X - b.X);
-
-            return rad;
+            return (float) Math.Atan2(b.Y - a.Y, a.X - b.X);
         }
 
         public static float DegreeToRadian(float degree)

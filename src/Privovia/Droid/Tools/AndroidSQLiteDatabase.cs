@@ -17,9 +17,7 @@ namespace Privovia.Droid.Tools
 		/// </summary>
 		protected override String GetFilePath(String id) {
 			var documents = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
-			var file = Path.Combine (documents, id + ".db3");
-
-			return file;
+			return Path.Combine (documents, id + ".db3");
 		}
 	}
 }

@@ -130,13 +130,11 @@ namespace Privovia.Droid.Tools
 				if (this.Callback == null)
 					return null;
 
-				DatePickerDialog dia = new DatePickerDialog(this.Activity,
-				                                            this,
-				                                            this.Date.Year,
-				                                            this.Date.Month - 1,
-				                                            this.Date.Day);
-		
-				return dia;
+				return new DatePickerDialog(this.Activity,
+				                            this,
+				                            this.Date.Year,
+				                            this.Date.Month - 1,
+				                            this.Date.Day);
 			}
 		}
 
