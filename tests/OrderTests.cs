@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// DorroLin against an in-process order server (D2, D5–D8), OrderTableModel's rules and
+	/// DorroLin against an in-process order server, OrderTableModel's rules and
 	/// Connector's error path.
 	/// </summary>
 	public class OrderTests

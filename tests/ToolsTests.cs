@@ -19,7 +19,7 @@ using KV = Privovia.Helpers.KeyValuePair<int>;
 
 namespace Tests
 {
-	/// <summary>Privovia's tables, tools and helpers on the stand-in (jobs P4, P7 to P11, F1).</summary>
+	/// <summary>Privovia's tables, tools and helpers on the stand-in, and Funny_Pictures' DelegateCommand.</summary>
 	public class ToolsTests
 	{
 		/// <summary>A tiny app for the tools: the route host/host renders Host, an AndroidView without layout.</summary>
