@@ -100,6 +100,8 @@ namespace DeliveryServer {
 			res.StatusCode = status;
 			res.ContentType = type + "; charset=utf-8";
 			res.ContentLength64 = bytes.Length;
+			// No idle connection is kept: closing the listener would answer a request on it with an empty 200.
+			res.KeepAlive = false;
 			res.OutputStream.Write(bytes, 0, bytes.Length);
 			res.Close();
 		}
